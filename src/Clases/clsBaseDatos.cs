@@ -80,8 +80,7 @@ namespace RenmeNex.Clases
         }
 
         /// <summary>
-        /// Returns "S" when open and close succeed and "N" on any exception. For "MySQLNew"
-        /// abreConexion does nothing, so the result is always "S".
+        /// Returns "S" when open and close succeed and "N" on any exception.
         /// </summary>
         internal string TestConexion()
         {
@@ -98,13 +97,19 @@ namespace RenmeNex.Clases
         }
 
         /// <summary>
-        /// Polls every 500 ms until the state reads Open, blocking the calling thread. "MySQLNew"
-        /// is not handled here; its methods open their own connections.
+        /// Polls every 500 ms until the state reads Open, blocking the calling thread. For
+        /// "MySQLNew" only TestConexion comes here; its other methods open their own connections
+        /// from the shared string, so it opens and closes a copy: an opened MySqlConnection drops
+        /// the password from its string.
         /// </summary>
         private void abreConexion()
         {
             switch (TipoBaseDatos)
             {
+                case "MySQLNew":
+                    using (MySqlConnection prueba = new MySqlConnection(cxnMySQL.ConnectionString))
+                        prueba.Open();
+                    break;
                 case "MySQL":
                     conexionMySQL.Open();
                     while (conexionMySQL.State != ConnectionState.Open)
@@ -432,6 +437,7 @@ namespace RenmeNex.Clases
             }
             catch (Exception ex)
             {
+                mensaje = ex.Message + " --- " + ex.InnerException + " --- " + sentencia;
                 cadena = false;
             }
             return cadena;

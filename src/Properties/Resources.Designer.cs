@@ -1,0 +1,30 @@
+namespace RenmeNex.Properties
+{
+    /// <summary>
+    /// Strongly typed access to the images in Resources.resx.
+    /// </summary>
+    internal class Resources
+    {
+        private static System.Resources.ResourceManager resourceMan;
+
+        internal static System.Resources.ResourceManager ResourceManager
+        {
+            get
+            {
+                if (resourceMan == null)
+                {
+                    resourceMan = new System.Resources.ResourceManager("RenmeNex.Properties.Resources", typeof(Resources).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+
+        internal static System.Drawing.Bitmap Cancelar64
+        {
+            get
+            {
+                return (System.Drawing.Bitmap)ResourceManager.GetObject("Cancelar64");
+            }
+        }
+    }
+}
