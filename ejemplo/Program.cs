@@ -1,6 +1,7 @@
 using System;
 using RenmeNex.Clases;
 using RenmeNex.Forms;
+using Telerik.WinControls.UI;
 
 namespace Ejemplo
 {
@@ -33,7 +34,8 @@ namespace Ejemplo
             }
 
             clsFunciones objFunciones = new clsFunciones();
-            Console.WriteLine("Filtro: " + objFunciones.Filtros().Text);
+            foreach (RadCheckedListDataItem filtro in objFunciones.Filtros())
+                Console.WriteLine("Filtro: " + filtro.Text);
             foreach (ExistenciaNode nodo in objFunciones.ExistenciaData(1))
             {
                 if (nodo.ParentId == -1)

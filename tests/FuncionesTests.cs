@@ -70,9 +70,9 @@ namespace RenmeNex.Tests
         }
 
         [Fact]
-        public void Filtros_gives_the_status_filter_item()
+        public void Filtros_gives_the_status_filter_items()
         {
-            Assert.Equal("PENDIENTE", new clsFunciones().Filtros().Text);
+            Assert.Equal(new[] { "APLICADO", "CANCELADO", "PENDIENTE" }, new clsFunciones().Filtros().Select(filtro => filtro.Text));
         }
 
         [Theory]

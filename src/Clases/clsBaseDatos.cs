@@ -213,8 +213,8 @@ namespace RenmeNex.Clases
         /// <returns></returns>
         internal DataTable datatableBD(string sentencia)
         {
-            // On the "MySQLNew" path errors give an empty table. On the other paths exceptions
-            // from Fill reach the caller.
+            // On the "MySQLNew" path errors give an empty table and put the error in mensaje. On
+            // the other paths exceptions from Fill reach the caller.
             if (TipoBaseDatos == "MySQLNew")
             {
                 return DatosDataTableMysql(sentencia);
@@ -311,7 +311,7 @@ namespace RenmeNex.Clases
 
         /// <summary>
         /// Each call opens a fresh MySqlConnection from the shared string. On any error the table
-        /// comes back empty or only partly loaded.
+        /// comes back empty or only partly loaded, and mensaje holds the error and the statement.
         /// </summary>
         private System.Data.DataTable DatosDataTableMysql(string sentencia)
         {
@@ -348,6 +348,7 @@ namespace RenmeNex.Clases
             }
             catch (Exception ex)
             {
+                mensaje = ex.Message + " --- " + ex.InnerException + " --- " + sentencia;
             }
             return dt;
         }

@@ -78,12 +78,12 @@ namespace RenmeNex.Clases
             return result;
         }
 
-        public RadCheckedListDataItem Filtros()
+        public List<RadCheckedListDataItem> Filtros()
         {
-            RadCheckedListDataItem listado = new RadCheckedListDataItem();
-            listado.Text = "APLICADO";
-            listado.Text = "CANCELADO";
-            listado.Text = "PENDIENTE";
+            List<RadCheckedListDataItem> listado = new List<RadCheckedListDataItem>();
+            listado.Add(new RadCheckedListDataItem() { Text = "APLICADO" });
+            listado.Add(new RadCheckedListDataItem() { Text = "CANCELADO" });
+            listado.Add(new RadCheckedListDataItem() { Text = "PENDIENTE" });
             return listado;
         }
 
