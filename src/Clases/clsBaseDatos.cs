@@ -405,10 +405,9 @@ namespace RenmeNex.Clases
         /// </summary>
         private Boolean Guarda(string sentencia)
         {
-            bool cadena = false;
+            bool pasa = false;
             try
             {
-                System.Data.DataTable dt = new System.Data.DataTable();
                 using (MySqlConnection objMcnx = new MySqlConnection(cxnMySQL.ConnectionString))
                 {
                     if (objMcnx.State == ConnectionState.Closed)
@@ -434,14 +433,14 @@ namespace RenmeNex.Clases
                     // physical connection.
                     MySqlConnection.ClearPool(objMcnx);
                 }
-                cadena = true;
+                pasa = true;
             }
             catch (Exception ex)
             {
                 mensaje = ex.Message + " --- " + ex.InnerException + " --- " + sentencia;
-                cadena = false;
+                pasa = false;
             }
-            return cadena;
+            return pasa;
         }
     }
 }

@@ -19,7 +19,7 @@ namespace RenmeNex.Clases
             // Ids 1, 2 and 3, and the next order gets 4.
             List<ExistenciaNode> result = new List<ExistenciaNode>(3);
             int folio = 1;
-            string sss = ""; int iFolio;
+            string sentencia = ""; int iFolio;
             // Only caso 1 fills the list; any other value returns it empty.
             switch (caso)
             {
@@ -29,8 +29,8 @@ namespace RenmeNex.Clases
                     // With no filtro this lists today's orders (date as yyyyMMdd) of types 0, 4
                     // and 5 in statuses 6, 11 and 12. Otherwise tipoPedido and filtro are inserted
                     // verbatim as conditions, so both must be set and hold valid SQL.
-                    sss = "SELECT a.FOL_PED, a.FEC_PED, a.HORA_DOC, a.COD_CLI, b.NOM_CLI, a.NOTA, b.NOM_CLI, c.DES_STS, b.CALL_NUM, b.NUM_EXT, b.TEL1_CLI, a.CAM_PED, a.VEN_ENT, a.FOL_REF FROM tblEncPedidos as a INNER JOIN tblcatclientes as b ON a.COD_CLI = b.COD_CLI INNER JOIN tblStatusDoc as c ON a.STS_PED = c.COD_STS " + (filtro.Length == 0 ? "WHERE TIPO_PED In (0,4,5) AND FEC_PED='" + System.DateTime.Now.ToString("yyyyMMdd") + "' AND STS_PED IN(6, 11, 12)" : "WHERE " + tipoPedido + " AND " + filtro) + " order by FOL_PED;";
-                    DataTable objRDRZ = objBasedatos.datatableBD(sss);
+                    sentencia = "SELECT a.FOL_PED, a.FEC_PED, a.HORA_DOC, a.COD_CLI, b.NOM_CLI, a.NOTA, b.NOM_CLI, c.DES_STS, b.CALL_NUM, b.NUM_EXT, b.TEL1_CLI, a.CAM_PED, a.VEN_ENT, a.FOL_REF FROM tblEncPedidos as a INNER JOIN tblcatclientes as b ON a.COD_CLI = b.COD_CLI INNER JOIN tblStatusDoc as c ON a.STS_PED = c.COD_STS " + (filtro.Length == 0 ? "WHERE TIPO_PED In (0,4,5) AND FEC_PED='" + System.DateTime.Now.ToString("yyyyMMdd") + "' AND STS_PED IN(6, 11, 12)" : "WHERE " + tipoPedido + " AND " + filtro) + " order by FOL_PED;";
+                    DataTable objRDRZ = objBasedatos.datatableBD(sentencia);
                     foreach (DataRow myReader in objRDRZ.Rows)
                     {
                         iFolio = folio;
@@ -95,19 +95,19 @@ namespace RenmeNex.Clases
         {
             clsBaseDatos objBasedatos = new clsBaseDatos();
             bool pasa = false;
-            string sss = "";
+            string sentencia = "";
             switch (sts)
             {
                 case "12":
-                    sss = "UPDATE tblEncPedidos SET STS_PED=" + sts + ", VEN_ENT='" + Escapa(VEN_ENT) + "' WHERE FOL_PED='" + Escapa(folio) + "';";
+                    sentencia = "UPDATE tblEncPedidos SET STS_PED=" + sts + ", VEN_ENT='" + Escapa(VEN_ENT) + "' WHERE FOL_PED='" + Escapa(folio) + "';";
                     break;
                 case "2":
                 case "13":
                 case "11":
-                    sss = "UPDATE tblEncPedidos SET STS_PED=" + sts + " WHERE FOL_PED='" + Escapa(folio) + "';";
+                    sentencia = "UPDATE tblEncPedidos SET STS_PED=" + sts + " WHERE FOL_PED='" + Escapa(folio) + "';";
                     break;
             }
-            pasa = objBasedatos.ejecuta(sss);
+            pasa = objBasedatos.ejecuta(sentencia);
             mensaje = objBasedatos.mensaje;
             return pasa;
         }

@@ -83,7 +83,7 @@ namespace RenmeNex.Forms
             this.btnOk.TabIndex = 2;
             this.btnOk.UseVisualStyleBackColor = false;
             this.btnOk.Visible = false;
-            this.btnOk.Click += new System.EventHandler(this.button1_Click);
+            this.btnOk.Click += new System.EventHandler(this.btnOk_Click);
             // 
             // frmMensaje
             // 

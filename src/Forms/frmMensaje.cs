@@ -35,7 +35,7 @@ namespace RenmeNex.Forms
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnOk_Click(object sender, EventArgs e)
         {
             this.Close();
         }
