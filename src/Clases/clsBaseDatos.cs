@@ -61,16 +61,14 @@ namespace RenmeNex.Clases
         /// </summary>
         internal void ConexionBD(string conexion)
         {
-            string cxn = conexion;
             conexionMySQL = null;
-            DbProviderFactory proveedor = null;
-            proveedor = DbProviderFactories.GetFactory("System.Data.Odbc");
+            DbProviderFactory proveedor = DbProviderFactories.GetFactory("System.Data.Odbc");
             conexionMySQL = proveedor.CreateConnection();
-            conexionMySQL.ConnectionString = cxn;
+            conexionMySQL.ConnectionString = conexion;
             try
             {
                 conexionMySQL.Open();
-                this.sNombreBD = conexionMySQL.Database.ToString();
+                this.sNombreBD = conexionMySQL.Database;
                 conexionMySQL.Close();
             }
             catch (Exception ex)
@@ -171,7 +169,6 @@ namespace RenmeNex.Clases
                 }
                 else
                 {
-                    DbDataReader objReader;
                     DbCommand comando = null;
                     switch (TipoBaseDatos)
                     {
@@ -223,7 +220,6 @@ namespace RenmeNex.Clases
             {
                 mensaje = sentencia;
                 DbDataAdapter adaptador;
-                DbProviderFactory proveedor = null;
                 // Builds the provider name from the type, e.g. "MSSQL" gives
                 // "System.Data.SqlClient". It must match the connection assigned below.
                 string driver = "System.Data.";
@@ -236,9 +232,8 @@ namespace RenmeNex.Clases
                         driver += "SqlClient";
                         break;
                 }
-                proveedor = DbProviderFactories.GetFactory(driver);
-                DbCommand comando = null;
-                comando = proveedor.CreateCommand();
+                DbProviderFactory proveedor = DbProviderFactories.GetFactory(driver);
+                DbCommand comando = proveedor.CreateCommand();
                 comando.CommandText = sentencia;
                 switch (TipoBaseDatos)
                 {
