@@ -30,8 +30,8 @@ namespace RenmeNex.Clases
                     // and 5 in statuses 6, 11 and 12. Otherwise tipoPedido and filtro are inserted
                     // verbatim as conditions, so both must be set and hold valid SQL.
                     sentencia = "SELECT a.FOL_PED, a.FEC_PED, a.HORA_DOC, a.COD_CLI, b.NOM_CLI, a.NOTA, b.NOM_CLI, c.DES_STS, b.CALL_NUM, b.NUM_EXT, b.TEL1_CLI, a.CAM_PED, a.VEN_ENT, a.FOL_REF FROM tblEncPedidos as a INNER JOIN tblcatclientes as b ON a.COD_CLI = b.COD_CLI INNER JOIN tblStatusDoc as c ON a.STS_PED = c.COD_STS " + (filtro.Length == 0 ? "WHERE TIPO_PED In (0,4,5) AND FEC_PED='" + System.DateTime.Now.ToString("yyyyMMdd") + "' AND STS_PED IN(6, 11, 12)" : "WHERE " + tipoPedido + " AND " + filtro) + " order by FOL_PED;";
-                    DataTable objRDRZ = objBasedatos.datatableBD(sentencia);
-                    foreach (DataRow myReader in objRDRZ.Rows)
+                    DataTable pedidos = objBasedatos.datatableBD(sentencia);
+                    foreach (DataRow myReader in pedidos.Rows)
                     {
                         iFolio = folio;
                         // Fecha keeps the first ten characters of the date text, so a shorter
@@ -56,8 +56,8 @@ namespace RenmeNex.Clases
                         });
                         // One item query per order. Quantity, unit, article code and description
                         // go into Folio, Fecha, Cliente and Nombre.
-                        DataTable objRDRZ2 = objBasedatos.datatableBD("select a.CAN_BACK, a.COD_UND, a.COD1_ART, b.DES1_ART FROM tblRenPedidos as a INNER JOIN tblCatArticulos as b ON a.COD1_ART = b.COD1_ART WHERE a.FOL_PED = '" + Escapa(myReader["FOL_PED"].ToString()) + "';");
-                        foreach (DataRow myReader2 in objRDRZ2.Rows)
+                        DataTable renglones = objBasedatos.datatableBD("select a.CAN_BACK, a.COD_UND, a.COD1_ART, b.DES1_ART FROM tblRenPedidos as a INNER JOIN tblCatArticulos as b ON a.COD1_ART = b.COD1_ART WHERE a.FOL_PED = '" + Escapa(myReader["FOL_PED"].ToString()) + "';");
+                        foreach (DataRow myReader2 in renglones.Rows)
                         {
                             folio++;
                             result.Add(new ExistenciaNode()
@@ -143,7 +143,7 @@ namespace RenmeNex.Clases
             clsBaseDatos objBasedatos = new clsBaseDatos();
             CreaTicket objTicket = new CreaTicket();
             objTicket.impresora = impresora;
-            DataTable objRDRZ = objBasedatos.datatableBD("SELECT FEC_PED, HORA_DOC, STS_PED, COD_CLI, TOT_PED, NOTA, CAM_PED FROM tblEncPedidos WHERE FOL_PED = '" + Escapa(folio) + "';");
+            DataTable encabezado = objBasedatos.datatableBD("SELECT FEC_PED, HORA_DOC, STS_PED, COD_CLI, TOT_PED, NOTA, CAM_PED FROM tblEncPedidos WHERE FOL_PED = '" + Escapa(folio) + "';");
             string fecha = "";
             string hora = "";
             string clave = "";
@@ -156,7 +156,7 @@ namespace RenmeNex.Clases
             string nota = "";
             string cambio = "";
             // If several rows come back, the last one wins.
-            foreach (DataRow myReader in objRDRZ.Rows)
+            foreach (DataRow myReader in encabezado.Rows)
             {
                 fecha = myReader["FEC_PED"].ToString();
                 hora = myReader["HORA_DOC"].ToString();
@@ -165,8 +165,8 @@ namespace RenmeNex.Clases
                 nota = myReader["NOTA"].ToString();
                 cambio = myReader["CAM_PED"].ToString();
             }
-            DataTable objRDRZ2 = objBasedatos.datatableBD("SELECT * FROM tblCatClientes WHERE COD_CLI = '" + Escapa(clave) + "';");
-            foreach (DataRow reader in objRDRZ2.Rows)
+            DataTable clientes = objBasedatos.datatableBD("SELECT * FROM tblCatClientes WHERE COD_CLI = '" + Escapa(clave) + "';");
+            foreach (DataRow reader in clientes.Rows)
             {
                 cliente = reader["NOM_CLI"].ToString();
                 telefono = reader["TEL1_CLI"].ToString();
@@ -183,8 +183,8 @@ namespace RenmeNex.Clases
             objTicket.TextoIzquierda(colonia);
             objTicket.TextoIzquierda("Articulo        Can    Uni       P.Unit.");
             objTicket.LineasGuion();
-            DataTable objRDRZ3 = objBasedatos.datatableBD("SELECT * FROM tblrenpedidos WHERE FOL_PED = '" + Escapa(folio) + "';");
-            foreach (DataRow reader in objRDRZ3.Rows)
+            DataTable renglones = objBasedatos.datatableBD("SELECT * FROM tblrenpedidos WHERE FOL_PED = '" + Escapa(folio) + "';");
+            foreach (DataRow reader in renglones.Rows)
             {
                 // Each item prints a code, quantity, unit and price line, then its description
                 // trimmed to 40 characters.
